@@ -10,12 +10,14 @@ using UnityEngine;
 
 public static class Player
 {
+    static FieldInfo[] uiFields = typeof(UIManager).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
+
     // Destroys the scene before, then lays out the managers, their UI and the deck (JSON).
     public static void LoadScene(string deck)
     {
         Engine.Unload();
         UIManager ui = new GameObject("UIManager").AddComponent<UIManager>();
-        foreach (FieldInfo field in typeof(UIManager).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+        foreach (FieldInfo field in uiFields)
         {
             field.SetValue(ui, field.FieldType == typeof(GameObject) ? new GameObject(field.Name) : new GameObject(field.Name).AddComponent(field.FieldType));
         }
@@ -48,7 +50,7 @@ public static class Player
             Step(key, (float)(DateTime.Now - last).TotalSeconds);
             last = DateTime.Now;
             UIManager ui = UIManager.Instance;
-            var texts = typeof(UIManager).GetFields().Select(field => field.GetValue(ui)).OfType<TextMeshProUGUI>();
+            var texts = uiFields.Select(field => field.GetValue(ui)).OfType<TextMeshProUGUI>();
             Console.WriteLine(string.Join("\n", texts.Where(text => text.gameObject.activeSelf).Select(text => text.text)) + "\n[" + ui.artworkImage.sprite?.name + "]");
             Console.WriteLine(ui.gameOverPanel.activeSelf ? "GAME OVER" : "");
         }

@@ -56,9 +56,8 @@ public class CardManager : MonoBehaviour
 
     public void SpawnRandomCard()
     {
-        List<Card> cardsList = new List<Card>(activeCards);
-        int randomIndex = Random.Range(0, cardsList.Count);
-        Card randomCard = cardsList[randomIndex];
+        int randomIndex = Random.Range(0, activeCards.Count);
+        Card randomCard = activeCards[randomIndex];
         UIManager.Instance.DisplayCard(randomCard);
     }
 }

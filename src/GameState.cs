@@ -29,7 +29,7 @@ public class GameState
             {
                 Stats[effect.stat] += effect.value;
 
-                // VÃ©rification et application des limitations
+                // Vérification et application des limitations
                 if (Stats[effect.stat] >= 100)
                 {
                     Stats[effect.stat] = 100;
